@@ -35,7 +35,16 @@ namespace smupdate
             if (File.Exists(origFileName))
                 FileSystem.Rename(origFileName, backupFileName);
             Console.WriteLine("Downloading latest version....");
-            downloader.DownloadFile(latest.url, origFileName);
+            try
+            {
+                downloader.DownloadFile(latest.url, origFileName);
+            }
+            catch
+            {
+                if (File.Exists(backupFileName))
+                    FileSystem.Rename(backupFileName, origFileName);
+                throw;
+            }
             Console.WriteLine("Launching application....");
             Process.Start(origFileName);
         }
