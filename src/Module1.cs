@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Runtime.CompilerServices;
 using System.Xml.Linq;
 using Microsoft.VisualBasic;
 using smupdate.My;
@@ -13,7 +12,7 @@ namespace smupdate
 {
     internal static class Module1
     {
-        [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.NoOptimization), STAThread]
+        [STAThread]
         public static void Main()
         {
             Console.WriteLine("Checking latest version....");
