@@ -16,7 +16,7 @@ namespace smupdate
         public static void Main()
         {
             Console.WriteLine("Checking latest version....");
-            var startPointURL = new Uri((string)ConfigurationManager.AppSettings["UpdateURL"]);
+            var startPointURL = new Uri(ConfigurationManager.AppSettings["UpdateURL"]);
             var doc = XDocument.Load(startPointURL.AbsoluteUri);
             var updaterList = doc.Descendants().Select(updater => new
             {
